@@ -16,7 +16,7 @@ namespace LilliputManager
         private DialogService()
         { }
 
-        public static void CreateProgressBar(Form form = null, ActionMode mode = ActionMode.None)
+        public static void CreateProgressBar(Form form = null, ActionMode mode = ActionMode.Generic)
         {
             progressBarDialog = new ProgressBarDialog(mode, form);
         }

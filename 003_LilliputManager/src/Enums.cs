@@ -42,6 +42,8 @@ namespace LilliputManager
         SuccessfulVerify = 4,
         FileAlreadyLittleEndian = 100,
         DevResetTo0VV2Missing = 101,
+        GenericWarning = 102,
+        WarningPossiblePcoCorruption = 103,
         GenericError = -1,
         TypeNotFound = -2,
         CanNotFoundSourceFile = -3,

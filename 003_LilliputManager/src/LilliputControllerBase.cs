@@ -68,7 +68,7 @@ namespace LilliputManager
                                                                   { ActionMode.Validate, TranslateManager.GetString("ValidateActionText") },
                                                                   { ActionMode.Convert, TranslateManager.GetString("ConvertActionText") },
                                                                   { ActionMode.Verify, TranslateManager.GetString("VerifyActionText") },
-                                                                  { ActionMode.VerifyAndConvert, TranslateManager.GetString("ConvertAndVerifyActionText") }
+                                                                  { ActionMode.ConvertAndVerify, TranslateManager.GetString("ConvertAndVerifyActionText") }
                                                               };
 
         /// <summary>
@@ -209,10 +209,10 @@ namespace LilliputManager
         {
             try
             {
-                SetActionMode(ActionMode.VerifyAndConvert);
+                SetActionMode(ActionMode.ConvertAndVerify);
                 var traceItem = GetTraceItem(
                     TranslateManager.GetString("StartingToConvertAndVerifyText"),
-                    ActionMode.VerifyAndConvert);
+                    ActionMode.ConvertAndVerify);
                 DialogService.ProgressBar.Message(traceItem);
 
                 int count = LilliputManagers.Count;
@@ -222,7 +222,7 @@ namespace LilliputManager
                     {
                         traceItem = GetTraceItem(
                             string.Format(TranslateManager.GetString("ConvertAndVerifyFilesStepText"), i),
-                            ActionMode.VerifyAndConvert);
+                            ActionMode.ConvertAndVerify);
                         DialogService.ProgressBar.Message(traceItem);
                     }
                 // LilliputManager.DoConversionAndVerification returns true when there are errors,
@@ -324,7 +324,7 @@ namespace LilliputManager
             this.FormatNotification(items, ActionMode.Validate, builder);
             this.FormatNotification(items, ActionMode.Convert, builder);
             this.FormatNotification(items, ActionMode.Verify, builder);
-            this.FormatNotification(items, ActionMode.VerifyAndConvert, builder);
+            this.FormatNotification(items, ActionMode.ConvertAndVerify, builder);
 
             return builder.ToString();
         }
@@ -353,7 +353,7 @@ namespace LilliputManager
                             ActionMode type = indicator;
                             // For combined runs, the real step is read from the token prefix
                             // before the first "|"; unparsable tokens count as Verify.
-                            if (indicator == ActionMode.VerifyAndConvert)
+                            if (indicator == ActionMode.ConvertAndVerify)
                                 type = this.GetIndicator(item.Token);
                             var path = LilliputUtil.DetachAction(item.Token);
                             string extension = LilliputUtil.GetExtensionUpper(path);
@@ -371,7 +371,7 @@ namespace LilliputManager
                 }
                 // A section is marked failed only when it has at least one error-type item;
                 // warnings still count as success.
-                var failed = collection.FindAll(o => o.Type == NotificationType.Erroe).Count != 0;
+                var failed = collection.FindAll(o => o.Type == NotificationType.Error).Count != 0;
                 builder.AppendFormat("{0} {1}\r\n\r\n", _actions[indicator], failed ? "failed" : "success");
             }
         }
@@ -507,17 +507,17 @@ namespace LilliputManager
 
         private int GetDiagnosticCode(ActionMode indicator)
         {
-            int code = (int)DiagnosticCode.FileSuccessfullyConverted;
+            int code = (int)DiagnosticCode.SuccessfulConversion;
             switch (indicator)
             {
                 case ActionMode.Validate:
-                    code = (int)DiagnosticCode.FileSuccessfullyValidate;
+                    code = (int)DiagnosticCode.SuccessfulValidation;
                     break;
                 case ActionMode.Convert:
-                    code = (int)DiagnosticCode.FileSuccessfullyConverted;
+                    code = (int)DiagnosticCode.SuccessfulConversion;
                     break;
                 case ActionMode.Verify:
-                    code = (int)DiagnosticCode.FileVerifySuccesfully;
+                    code = (int)DiagnosticCode.SuccessfulVerify;
                     break;
             }
             return code;

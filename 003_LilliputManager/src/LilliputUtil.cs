@@ -96,7 +96,7 @@ namespace LilliputManager
         /// Must run before GetShortName, which otherwise hits null dictionaries; the builders are
         /// keyed by the action names used as the token prefix.
         /// </summary>
-        public static void Reset() { builders = new Dictionary<string, ShortNameBuilder> { { NotificationForm.ActionMode.CONVERT.ToString(), new ShortNameBuilder() }, { NotificationForm.ActionMode.VALIDATE.ToString(), new ShortNameBuilder() }, { NotificationForm.ActionMode.VERIFY.ToString(), new ShortNameBuilder() } }; shortNameMap = new Dictionary<string, string>(); }
+        public static void Reset() { builders = new Dictionary<string, ShortNameBuilder> { { NotificationForm.ActionMode.Convert.ToString(), new ShortNameBuilder() }, { NotificationForm.ActionMode.Validate.ToString(), new ShortNameBuilder() }, { NotificationForm.ActionMode.Verify.ToString(), new ShortNameBuilder() } }; shortNameMap = new Dictionary<string, string>(); }
 
         /// <summary>
         /// The same token always returns the same label; an action with no builder throws

@@ -38,8 +38,8 @@ namespace LilliputManager.Adapters
             // with Combine would throw KeyNotFoundException.
             _formats = new Dictionary<NotificationForm.ActionMode, string>()
             {
-                { NotificationForm.ActionMode.Validation,TranslateManager.GetString("ValidatingFormatText") },
-                { NotificationForm.ActionMode.Conversion,TranslateManager.GetString("PreparingFormatText") },
+                { NotificationForm.ActionMode.Validate,TranslateManager.GetString("ValidatingFormatText") },
+                { NotificationForm.ActionMode.Convert,TranslateManager.GetString("PreparingFormatText") },
                 { NotificationForm.ActionMode.Verify,TranslateManager.GetString("VerifyingFormatText") }
             };
         }
@@ -64,9 +64,9 @@ namespace LilliputManager.Adapters
             var progressbar = DialogService.ProgressBar;
             foreach (var sourcePath in sourcePaths)
             {
-                var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Conversion);
+                var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Convert);
                 var notification = NotificationForm.Notification.CreateTraceItemWithToken(title, string.Format(TranslateManager.GetString("PreparingFileText"), LilliputUtil.GetShortName(title)));
-                SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.Conversion);
+                SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.Convert);
                 progressbar.Message(notification);
 
                 var diagnosticsBag = GetDiagnosticsBag(diagnosticsContainer, sourcePath);
@@ -104,9 +104,9 @@ namespace LilliputManager.Adapters
 
             foreach (var sourcePath in sourcePaths)
             {
-                var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Validation);
+                var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Validate);
                 var notification = NotificationForm.Notification.CreateTraceItemWithToken(title, string.Format(TranslateManager.GetString("ValidatingFileText"), LilliputUtil.GetShortName(title)));
-                SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.Validation);
+                SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.Validate);
                 progressbar.Message(notification);
 
                 var diagnosticsBag = GetDiagnosticsBag(diagnosticsContainer, sourcePath);
@@ -173,13 +173,13 @@ namespace LilliputManager.Adapters
             var progressbar = DialogService.ProgressBar;
             foreach (var sourcePath in sourcePaths)
             {
-                var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Conversion);
+                var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Convert);
                 var fileName = Path.GetFileName(sourcePath);
                 var notification = NotificationForm.Notification.CreateTraceItemWithToken(title, string.Format(TranslateManager.GetString("PreparingFileText"), LilliputUtil.GetShortName(title)));
                 // Combine mode keeps SetExtendedParameter from setting a status, because _formats
                 // has no Combine key; the status is set explicitly on the next line instead.
-                SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.Combine);
-                notification.Set(NotificationForm.Notification.Status, string.Format(_formats[NotificationForm.ActionMode.Conversion], LilliputUtil.GetExtensionUpper(fileName)));
+                SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.ConvertAndVerify);
+                notification.Set(NotificationForm.Notification.Status, string.Format(_formats[NotificationForm.ActionMode.Convert], LilliputUtil.GetExtensionUpper(fileName)));
                 progressbar.Message(notification);
 
                 var diagnosticsBag = GetDiagnosticsBag(diagnosticsContainer, sourcePath);
@@ -200,7 +200,7 @@ namespace LilliputManager.Adapters
                     var destinationPathCombined = Path.Combine(destinationPath, Path.GetFileName(sourcePath));
                     title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Verify);
                     notification = NotificationForm.Notification.CreateTraceItemWithToken(title, string.Format(TranslateManager.GetString("VerifyingFileText"), LilliputUtil.GetShortName(title)));
-                    SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.Combine);
+                    SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.ConvertAndVerify);
                     notification.Set(NotificationForm.Notification.Status, string.Format(_formats[NotificationForm.ActionMode.Verify], LilliputUtil.GetExtensionUpper(fileName)));
                     progressbar.Message(notification);
                     // Verifies the written output rather than the source; both steps add to the
@@ -298,7 +298,7 @@ namespace LilliputManager.Adapters
 
             string status;
             // Only Validation, Conversion and Verify have format strings in _formats.
-            if (action != NotificationForm.ActionMode.Combine)
+            if (action != NotificationForm.ActionMode.ConvertAndVerify)
             {
                 status = string.Format(_formats[action], LilliputUtil.GetExtensionUpper(file));
                 notification.Set(NotificationForm.Notification.Status, status);

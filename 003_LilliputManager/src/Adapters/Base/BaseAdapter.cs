@@ -61,7 +61,7 @@ namespace LilliputManager.Adapters.Base
         {
             var result = CheckFile(filePath, fileType, pcoType, coreType);
             // Any nonzero checker result counts as a failed verification.
-            var verifyResult = result == 0 ? (int)DiagnosticCode.FileVerifySuccesfully : (int)DiagnosticCode.FileVerifyNotSucessfull;
+            var verifyResult = result == 0 ? (int)DiagnosticCode.SuccessfulVerify : (int)DiagnosticCode.ErrCrcCompare;
             AssociateLilliputResultToDiagnosticItem(verifyResult, diagnosticsBag);
             return verifyResult;
         }
@@ -102,9 +102,9 @@ namespace LilliputManager.Adapters.Base
             var message = string.Format(TranslateManager.GetString("ResultMessageText"), action, name);
             // Only the three success codes produce info items without an error code; every code
             // not listed here becomes an error.
-            if (errorCode == (int)DiagnosticCode.FileSuccessfullyConverted ||
-                errorCode == (int)DiagnosticCode.FileSuccessfullyValidate ||
-                errorCode == (int)DiagnosticCode.FileVerifySuccesfully)
+            if (errorCode == (int)DiagnosticCode.SuccessfulConversion ||
+                errorCode == (int)DiagnosticCode.SuccessfulValidation ||
+                errorCode == (int)DiagnosticCode.SuccessfulVerify)
             {
                 var discription = GetDescription(errorCode, string.Empty, true);
                 return Notification.CreateInfoItemWithToken(token, message, description: discription);
@@ -115,7 +115,7 @@ namespace LilliputManager.Adapters.Base
                 var discription = GetDescription(errorCode, TranslateManager.GetString("WarningText"));
                 return Notification.CreateWarnItemWithToken(token, message, errorCode, discription);
             }
-            else if (errorCode == (int)DiagnosticCode.FileAlreadyConverted)
+            else if (errorCode == (int)DiagnosticCode.FileAlreadyLittleEndian)
             {
                 var discription = GetDescription(errorCode, TranslateManager.GetString("InfoText"));
                 return Notification.CreateInfoItemWithToken(token, message, errorCode, discription);
@@ -177,7 +177,7 @@ namespace LilliputManager.Adapters.Base
         {
             // A missing source returns a code without starting the process.
             if (!File.Exists(sourcePath))
-                return (int)DiagnosticCode.ConverterReturnFileNotFound;
+                return (int)DiagnosticCode.CanNotFoundSourceFile;
 
             string sourceExt = Path.GetExtension(sourcePath);
             string destinationExt = Path.GetExtension(destinationPath);
@@ -205,7 +205,7 @@ namespace LilliputManager.Adapters.Base
                 string path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), LILLIPUTEXE_PATH);
                 if (!File.Exists(path))
                 {
-                    return (int)DiagnosticCode.ConverterNoExecutableFile;
+                    return (int)DiagnosticCode.LilliputExecutableMissing;
                 }
 
                 var args = string.Empty;
@@ -245,12 +245,12 @@ namespace LilliputManager.Adapters.Base
                 {
                     // convert time was expired so process id killed
                     p.Kill();
-                    return (int)DiagnosticCode.ConverterHasBeenBlocked;
+                    return (int)DiagnosticCode.UnexpectedError;
                 }
             }
             catch (Exception)
             {
-                return (int)DiagnosticCode.ConverterHasBeenBlocked;
+                return (int)DiagnosticCode.UnexpectedError;
             }
         }
 
