@@ -1,0 +1,45 @@
+namespace NotificationForm.Properties {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    internal class Resources {
+        private static System.Resources.ResourceManager resourceMan;
+        private static System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resources() {
+        }
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    System.Resources.ResourceManager temp = new System.Resources.ResourceManager("NotificationForm.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        internal static System.Drawing.Bitmap Error {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Error", resourceCulture)));
+            }
+        }
+        internal static System.Drawing.Bitmap Header {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Header", resourceCulture)));
+            }
+        }
+        internal static System.Drawing.Bitmap Success {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Success", resourceCulture)));
+            }
+        }
+    }
+}
