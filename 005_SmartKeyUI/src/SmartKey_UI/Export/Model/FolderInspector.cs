@@ -6,7 +6,7 @@ using System.IO;
 using IniParser;
 using IniParser.Model;
 using System.Text.RegularExpressions;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using System.Globalization;
 
 namespace SmartKey_UI.Export.Model
