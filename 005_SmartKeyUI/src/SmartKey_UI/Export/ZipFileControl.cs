@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SmartKey_UI.Export.Model;
 using SmartKey_UI.UserControls;
-using SmartKey_UI.Export.Utility;
 
 namespace SmartKey_UI.Export
 {
@@ -93,7 +92,7 @@ namespace SmartKey_UI.Export
         /// </summary>
         private void TotalSelectedFileSizeChanged(object sender, EventArgs e)
         {
-            if (UseFor == ZipUseFor.PcoWeb)
+            if (UseFor == ZipUseFor.pCOWeb)
             {
                 //+ Warnning 1M < size <= 2.2M
                 if (listSelect.TotalSelectedFileSize > WarngingSizeForPcoWeb
@@ -210,7 +209,7 @@ namespace SmartKey_UI.Export
             lblDestination.Text = GetUIText("ZipFile", "Label", "Destination");
             folderBrowser.Title = GetUIText("ZipFile", "FileBrowser", "Title");
             Entry.Set(comboBoxDestination, new List<Entry> { 
-                new Entry(GetUIText("ZipFile", "ComboBox", "PcoWeb"), (int)ZipUseFor.PcoWeb),
+                new Entry(GetUIText("ZipFile", "ComboBox", "PcoWeb"), (int)ZipUseFor.pCOWeb),
                 new Entry(GetUIText("ZipFile", "ComboBox", "TeraBox"), (int)ZipUseFor.tERABox),
             });
             listSelect.lblFileListText = GetUIText("General", "ListSelect", "FileList");

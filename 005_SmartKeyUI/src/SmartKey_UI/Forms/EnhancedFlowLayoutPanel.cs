@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using SmartKey_UI.Interfaces;
 
 namespace SmartKey_UI.Forms
 {
