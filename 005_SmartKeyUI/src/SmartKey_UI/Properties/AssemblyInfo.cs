@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach internal classes such as FolderInspector.
+[assembly: InternalsVisibleTo("Tests")]
