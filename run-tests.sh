@@ -7,7 +7,10 @@ out=tests/bin/Debug/net48
 cp -r ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/. "$out"/
 export MONO_IOMAP=all AppData="${AppData:-$HOME/.config}"
 mkdir -p "$AppData"
-run=(mono xunit.console.exe Tests.dll -xml results.xml)
+# -noshadow: [DllImport] finds the stand-ins' lib*.so beside the assemblies only when they are not shadow-copied;
+# -parallel none: windows of two test classes drawn at once crash libgdiplus (pango).
+rm -f "$out/results.xml"
+run=(mono xunit.console.exe Tests.dll -noshadow -parallel none -xml results.xml)
 [ -n "${DISPLAY:-}" ] || run=(xvfb-run -a "${run[@]}")
 status=0
 (cd "$out" && "${run[@]}") || status=$?

@@ -17,6 +17,8 @@ namespace LilliputManager.Diagnostic
                     { DiagnosticCode.SuccessfulVerify, "SuccessfulVerifyText" },
                     { DiagnosticCode.FileAlreadyLittleEndian, "FileAlreadyLittleEndianText" },
                     { DiagnosticCode.DevResetTo0VV2Missing, "DevResetTo0VV2MissingText" },
+                    { DiagnosticCode.GenericWarning, "GenericWarningText" },
+                    { DiagnosticCode.WarningPossiblePcoCorruption, "WarningPossiblePcoCorruptionText" },
                     { DiagnosticCode.VV2Missing, "VV2MissingText" },
                     { DiagnosticCode.GenericError, "GenericErrorText" },
                     { DiagnosticCode.TypeNotFound, "TypeNotFoundText" },
