@@ -180,9 +180,11 @@ namespace SmartKey_UI
         private void SelectPLanAddresses()
         {
             var dialog = new PLanAddressSelect(this.pLanAddressList) { FormName = this.UIText("pLanAddresses"), BtnSelectAllText = this.UIText("SelectAll"), BtnUnselectAllText = this.UIText("UnselectAll") };
-            dialog.ShowDialog(this);
-            this.pLanAddressList = dialog.pLanAddressList;
-            this.SaveSetting("pLanAddressList", this.pLanAddressList);
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+            {
+                this.pLanAddressList = dialog.pLanAddressList;
+                this.SaveSetting("pLanAddressList", this.pLanAddressList);
+            }
         }
 
         private void SelectDefaultDirectory()

@@ -214,6 +214,8 @@ namespace SmartKey_UI
             // empty.
             if (this.tbxHidden.Text.Length > 0)
                 this.tbxHidden.Text = tbxHidden.Text.Substring(0, tbxHidden.Text.Length - 1);
+            // OK tells the caller the list was confirmed; a dialog closed any other way gives Cancel.
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
 
