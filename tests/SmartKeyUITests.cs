@@ -53,7 +53,8 @@ public class SmartKeyUITests : IDisposable
 		var autoRun = Get<AutoRunControl>(form, "autoRunControl");
 		Get<TextBox>(autoRun, "txtFolder").Text = "PRJ";
 		Get<CheckBox>(autoRun, "checkBoxBios").Checked = true;
-		Type(autoRun, "biosPath", NewFile("bios/bios.bin", 2, 0));
+		// The BIOS is copied as it is, so it must already be the one of the controller's byte order.
+		Type(autoRun, "biosPath", NewFile("bios/bios.bin", 2, (byte)(littleEndian ? 2 : 0)));
 		NewFile("src/other.iup", 5, 0);
 		Pick(autoRun, "directoryBrowser", NewFile("src/app.iup", 5, 0));
 
