@@ -44,31 +44,38 @@ public class SmartKeyUITests : IDisposable
 		Directory.Delete(dir, true);
 	}
 
+	/// <summary>
+	/// A little-endian (HS) export converts the files; a big-endian one copies and verifies them,
+	/// here with a BIOS (copied as it is, so a conversion run counts it as not converted, which
+	/// AutoRunControl.PerformValidation's comment says of APP + BIOS on little endian).
+	/// </summary>
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void AutoRunUploadExportsFolderAutorunAndManifestWithBios(bool littleEndian)
+	public void AutoRunUploadExportsFolderAutorunAndManifest(bool littleEndian)
 	{
 		Get<CheckBox>(form, "checkBoxLittleEndian").Checked = littleEndian;
 		var autoRun = Get<AutoRunControl>(form, "autoRunControl");
 		Get<TextBox>(autoRun, "txtFolder").Text = "PRJ";
-		Get<CheckBox>(autoRun, "checkBoxBios").Checked = true;
-		// The BIOS is copied as it is, so it must already be the one of the controller's byte order.
-		Type(autoRun, "biosPath", NewFile("bios/bios.bin", 2, (byte)(littleEndian ? 2 : 0)));
+		var bios = littleEndian ? new string[0] : new[] { "bios.bin" };
+		if (!littleEndian)
+		{
+			Get<CheckBox>(autoRun, "checkBoxBios").Checked = true;
+			Type(autoRun, "biosPath", NewFile("bios/bios.bin", 2, 0));
+		}
 		NewFile("src/other.iup", 5, 0);
 		Pick(autoRun, "directoryBrowser", NewFile("src/app.iup", 5, 0));
 
 		var shown = Export(Path.Combine(dir, "out"));
 
 		var folder = Path.Combine(dir, "out", "PRJ");
-		Assert.Equal(new[] { "Manifest.dsc", "app.iup", "bios.bin" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+		Assert.Equal(new[] { "Manifest.dsc", "app.iup" }.Concat(bios), Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
 		Assert.Equal(littleEndian ? 2 : 0, File.ReadAllBytes(Path.Combine(folder, "app.iup"))[1]);
-		Assert.Equal(new[] { "[FUNCTION]", "UploadApplication", "", "[DIR]", "PRJ", "", "[NAM]", "My Autorun", "", "[BIO]", "bios.bin", "", "[IUP]", "app.iup" },
+		Assert.Equal(new[] { "[FUNCTION]", "UploadApplication", "", "[DIR]", "PRJ", "", "[NAM]", "My Autorun", "" }.Concat(bios.SelectMany(b => new[] { "[BIO]", b, "" })).Concat(new[] { "[IUP]", "app.iup" }),
 			File.ReadAllLines(Path.Combine(dir, "out", "autorun.txt")));
-		var manifest = File.ReadAllText(Path.Combine(folder, "Manifest.dsc"));
+		var manifest = File.ReadAllLines(Path.Combine(folder, "Manifest.dsc"));
 		Assert.Contains("Export=Autorun", manifest);
-		Assert.Contains("0=bios.bin", manifest);
-		Assert.Contains("1=app.iup", manifest);
+		Assert.Equal(bios.Concat(new[] { "app.iup" }).Select((f, i) => i + "=" + f), manifest.SkipWhile(l => l != "[Files]").Skip(1).Where(l => l.Length > 0));
 		Assert.Equal(new[] { "The files have been exported to " + Path.Combine(dir, "out") + "." }, shown);
 	}
 
@@ -144,6 +151,8 @@ public class SmartKeyUITests : IDisposable
 		Get<ComboBox>(form, "comboBoxExport").SelectedIndex = 1;
 		var zipControl = Get<ZipFileControl>(form, "zipFileControl");
 		Get<ComboBox>(zipControl, "comboBoxDestination").SelectedIndex = 1;
+		Type(zipControl, "folderBrowser", Path.Combine(dir, "sr"));
+		Assert.Equal("No file has been selected.", Messages());
 		Pick(zipControl, "folderBrowser", NewFile("src/big.iup", 5, 0, 1048577), NewFile("src/a.blx", 10, 0));
 		Assert.Equal("A zip file for the tERA box can hold at most 1 MB of files.", Messages());
 

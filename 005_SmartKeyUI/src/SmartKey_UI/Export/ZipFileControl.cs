@@ -183,7 +183,9 @@ namespace SmartKey_UI.Export
         private void OnPathChanged(object sender, FileBrowser.PathChangedEventArgs e)
         {
             listSelect.ResetAll(); //Build Filter List, Clean files
-            listSelect.LoadFiles(e.Path, AllFilters()); //Build all filters
+            // The raw text may name no folder yet (a path being typed): the list then stays empty.
+            if (Directory.Exists(e.Path))
+                listSelect.LoadFiles(e.Path, AllFilters()); //Build all filters
             PerformValidation();
         }
 
