@@ -17,18 +17,20 @@ using Xunit;
 public class SmartKeyUITests : IDisposable
 {
 	private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "skui" + Guid.NewGuid().ToString("N"))).FullName;
+	private static readonly string SettingsFile = Path.Combine(Path.GetTempPath(), "SmartKeyUITests", "pribero", "SmartKey", "SmartKey.xml");
 	private MainForm form;
+
+	static SmartKeyUITests()
+	{
+		// The application data folder, where MainForm keeps its settings, is one of these tests' own.
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "SmartKeyUITests"));
+	}
 
 	public SmartKeyUITests()
 	{
-		// The settings file goes under the application data folder, here a fresh one.
-		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
+		if (File.Exists(SettingsFile))
+			File.Delete(SettingsFile);
 		Open();
-	}
-
-	private string SettingsFile
-	{
-		get { return Path.Combine(dir, "config", "pribero", "SmartKey", "SmartKey.xml"); }
 	}
 
 	private void Open()
