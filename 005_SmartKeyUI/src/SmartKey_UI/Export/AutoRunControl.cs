@@ -412,11 +412,7 @@ namespace SmartKey_UI.Export
                 // The list is cleared before reloading, so files chosen from a previous directory
                 // do not carry over.
                 this.listSelect.ResetAll();
-                // The raw text may name no folder yet (a path being typed): the list then stays empty.
-                if (Directory.Exists(e.Path))
-                {
-                    this.listSelect.LoadFiles(e.Path, filter);
-                }
+                this.listSelect.LoadFiles(e.Path, filter);
             }
 
             this.PerformValidation();

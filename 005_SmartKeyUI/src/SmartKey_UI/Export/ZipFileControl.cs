@@ -183,9 +183,7 @@ namespace SmartKey_UI.Export
         private void OnPathChanged(object sender, FileBrowser.PathChangedEventArgs e)
         {
             listSelect.ResetAll(); //Build Filter List, Clean files
-            // The raw text may name no folder yet (a path being typed): the list then stays empty.
-            if (Directory.Exists(e.Path))
-                listSelect.LoadFiles(e.Path, AllFilters()); //Build all filters
+            listSelect.LoadFiles(e.Path, AllFilters()); //Build all filters
             PerformValidation();
         }
 

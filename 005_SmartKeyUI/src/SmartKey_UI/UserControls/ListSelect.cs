@@ -631,6 +631,12 @@ namespace SmartKey_UI.UserControls
 		{
 			listBox1_Reset();
 			listBox2_Reset();
+			// The raw text of a path box may name no folder yet (a path being typed): the list then
+			// stays empty.
+			if (!Directory.Exists(directory))
+			{
+				return;
+			}
 			if (filter == "" || filter == null)
 			{
 				listBox1_Add(Directory.GetFiles(directory));
