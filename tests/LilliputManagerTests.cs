@@ -100,7 +100,7 @@ public class LilliputManagerTests : IDisposable
 	[Fact]
 	public void SmartKeyLittleEndianValidatesConvertsVerifiesAndCopiesResults()
 	{
-		var files = new[] { Make(source, "main.blb", 6, 0), Make(source, "ready.blb", 6, 2), Grt("pages", "page.grp", 7) };
+		var files = new[] { Make(source, "main.blb", 6, 0), Make(source, "ready.blb", 6, 2), Grt("pages", "page.grp", 7), Make(source, "unit.vv2", 9, 0) };
 		var controller = new LilliputControllerSmartKey(files, destination, 12, 2);
 
 		Assert.True(controller.Validate() && controller.ConvertAndVerifyFiles());
@@ -111,6 +111,7 @@ public class LilliputManagerTests : IDisposable
 		Assert.Equal(File.ReadAllBytes(files[1]), File.ReadAllBytes(Path.Combine(destination, "ready.blb")));
 		new ZipLibraryWrapper().UnZip(Path.Combine(destination, "pages.grt"), Path.Combine(root, "out"));
 		Assert.Equal(LittleEndian(7), File.ReadAllBytes(Path.Combine(root, "out", "page.grp")));
+		Assert.Equal(new[] { DiagnosticCode.FileExtensionUnknownButCopied }, Codes(controller, files[3]));
 		Assert.False(Directory.Exists(LilliputControllerBase.APPDATA_SMARTKEY_PATH));
 		Assert.Equal(0, failedDialogsClosed);
 	}

@@ -127,6 +127,8 @@ public class SmartKeyUITests : IDisposable
 		Get<TextBox>(autoRun, "txtFolder").Text = "MY FOLDER";
 		Get<TextBox>(autoRun, "txtDescription").Text = new string('d', 19);
 		Assert.Equal(new[] { "The description can be at most 18 characters long.", "The folder name cannot contain blanks.", "The folder name can be at most 8 characters long.", "No file has been selected." }, Messages().Split('\n'));
+		var messages = Get<Label>(form, "lblMessages");
+		Assert.True(messages.Height >= messages.PreferredHeight, messages.Height + " < " + messages.PreferredHeight);
 
 		Get<TextBox>(autoRun, "txtFolder").Text = "PRJ";
 		Get<TextBox>(autoRun, "txtDescription").Text = string.Empty;
@@ -226,6 +228,21 @@ public class SmartKeyUITests : IDisposable
 		Assert.True(memInfo.IsDisposed);
 	}
 
+	[Fact]
+	public void BrowseFolderShowsLabelBoxButtonAndTakesTheDialogPathOnOkOnly()
+	{
+		var browse = new BrowseFolder { tbxText = "typed" };
+		form.Controls.Add(browse);
+		Control label = Get<Label>(browse, "lblPath"), box = Get<TextBox>(browse, "tbxPath");
+		var button = Get<Button>(browse, "btnBrowse");
+		Assert.True(label.Right <= box.Left && box.Right <= button.Left, label.Bounds + " " + box.Bounds + " " + button.Bounds);
+
+		Answer(() => button.PerformClick(), dir, DialogResult.Cancel);
+		Assert.Equal("typed", browse.tbxText);
+		Answer(() => button.PerformClick(), dir);
+		Assert.Equal(dir, browse.tbxText);
+	}
+
 	private string Messages()
 	{
 		return Get<Label>(form, "lblMessages").Text.Replace("\r", string.Empty);
@@ -281,9 +298,9 @@ public class SmartKeyUITests : IDisposable
 	}
 
 	/// <summary>
-	/// Runs act while a timer answers the modal windows it opens on this thread: a folder or file
-	/// dialog gets path, a message box is closed with answer after its text is kept (the texts are
-	/// returned), any other form is handed to other.
+	/// Runs act while a timer answers the modal windows it opens on this thread: a folder dialog gets
+	/// path and answer, a file dialog path, a message box is closed with answer after its text is kept
+	/// (the texts are returned), any other form is handed to other.
 	/// </summary>
 	private static List<string> Answer(System.Action act, string path = null, DialogResult answer = DialogResult.OK, Action<Form> other = null)
 	{
@@ -299,7 +316,7 @@ public class SmartKeyUITests : IDisposable
 				if (owner is FolderBrowserDialog)
 				{
 					((FolderBrowserDialog)owner).SelectedPath = path;
-					f.DialogResult = DialogResult.OK;
+					f.DialogResult = answer;
 				}
 				else if (owner is FileDialog)
 				{

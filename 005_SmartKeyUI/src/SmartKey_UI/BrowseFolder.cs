@@ -105,8 +105,8 @@ namespace SmartKey_UI
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 100F));
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 30F));
-            this.tableLayoutPanel1.Controls.Add(this.btnBrowse, 0, 0);
-            this.tableLayoutPanel1.Controls.Add(this.tbxPath, 0, 0);
+            this.tableLayoutPanel1.Controls.Add(this.btnBrowse, 2, 0);
+            this.tableLayoutPanel1.Controls.Add(this.tbxPath, 1, 0);
             this.tableLayoutPanel1.Controls.Add(this.lblPath, 0, 0);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
@@ -145,10 +145,10 @@ namespace SmartKey_UI
 
         private void btnBrowse_Click(object sender, EventArgs e)
         {
-            // The dialog result is not checked. On cancel, the text box receives whatever
-            // SelectedPath already holds.
-            folderBrowserDialog1.ShowDialog(this);
-            this.tbxPath.Text = folderBrowserDialog1.SelectedPath.ToString();
+            if (folderBrowserDialog1.ShowDialog(this) == DialogResult.OK)
+            {
+                this.tbxPath.Text = folderBrowserDialog1.SelectedPath.ToString();
+            }
         }
 
         /// <summary>

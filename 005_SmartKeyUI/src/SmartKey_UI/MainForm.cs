@@ -157,6 +157,8 @@ namespace SmartKey_UI
             if (sender == this.ShownControl)
             {
                 this.lblMessages.Text = string.Join(Environment.NewLine, e.Messages.ToArray());
+                // The message line grows with its text, so that every message shows.
+                this.lblMessages.Parent.Height = Math.Max(60, this.lblMessages.PreferredHeight + this.lblMessages.Parent.Padding.Vertical);
                 this.btnExport.Enabled = e.Messages.Count == 0;
             }
         }

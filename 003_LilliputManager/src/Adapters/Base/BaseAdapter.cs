@@ -100,7 +100,8 @@ namespace LilliputManager.Adapters.Base
         {
             var name = LilliputUtil.GetShortName(token);
             var message = string.Format(TranslateManager.GetString("ResultMessageText"), action, name);
-            // Only the three success codes produce info items without an error code; every code
+            // The three success codes produce info items without an error code; a file already little
+            // endian, a copied unknown file and a .dev reset give info items with their code; every code
             // not listed here becomes an error.
             if (errorCode == (int)DiagnosticCode.SuccessfulConversion ||
                 errorCode == (int)DiagnosticCode.SuccessfulValidation ||
@@ -115,7 +116,9 @@ namespace LilliputManager.Adapters.Base
                 var discription = GetDescription(errorCode, TranslateManager.GetString("WarningText"));
                 return Notification.CreateWarnItemWithToken(token, message, errorCode, discription);
             }
-            else if (errorCode == (int)DiagnosticCode.FileAlreadyLittleEndian)
+            else if (errorCode == (int)DiagnosticCode.FileAlreadyLittleEndian ||
+                errorCode == (int)DiagnosticCode.FileExtensionUnknownButCopied ||
+                errorCode == (int)DiagnosticCode.DevResetTo0VV2Missing)
             {
                 var discription = GetDescription(errorCode, TranslateManager.GetString("InfoText"));
                 return Notification.CreateInfoItemWithToken(token, message, errorCode, discription);
