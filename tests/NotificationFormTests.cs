@@ -11,6 +11,11 @@ public class NotificationFormTests
 		dialog.Open("Converting");
 		dialog.Message("a", "converting a.dwl", NotificationType.Info, null, "", 10);
 		dialog.Update("a", "a.dwl converted", NotificationType.Info, 0, "done", 100);
+		// The same notification queued again through Update replaces its entry instead of throwing.
+		var same = Notification.CreateInfoItemWithToken("c", "checking c.dwl");
+		dialog.Message(same);
+		same.Message = "c.dwl checked";
+		dialog.Update(same, 100);
 		dialog.Close();
 
 		Assert.True(dialog.IsSuccess);
@@ -19,6 +24,7 @@ public class NotificationFormTests
 		var converted = Assert.Single(dialog.Messages.FindAll(o => o.Token == "a"));
 		Assert.Equal("a.dwl converted", converted.Message);
 		Assert.Equal("done", converted.Description);
+		Assert.Equal("c.dwl checked", Assert.Single(dialog.Messages.FindAll(o => o.Token == "c")).Message);
 	}
 
 	[Fact]

@@ -89,8 +89,7 @@ namespace NotificationForm
         /// </summary>
         private Queue<MessageItem> messageQueue;
         /// <summary>
-        /// Keyed by notification Id, so queuing two items with the same Id throws from
-        /// Dictionary.Add.
+        /// Keyed by notification Id; queuing the same notification again replaces its entry.
         /// </summary>
         private Dictionary<long, MessageItem> messageToSend;
         private Form parent;
@@ -225,6 +224,8 @@ namespace NotificationForm
                     messageThread.Join();
                     uiThread.Join();
                 }
+                // Closed only once the message thread has ended, so no WaitOne or Set meets a closed handle.
+                resetEvent.Close();
                 EnableParent(true);
                 isClosed = true;
             }
@@ -246,13 +247,13 @@ namespace NotificationForm
                     item = new MessageItem(notification, MessagingAction.Update);
                 }
 
+                // Registered as unsent before queuing so WaitForSent can wait for the UI callback
+                // that marks it sent.
+                PutUnsent(item);
                 lock (messageQueue)
                 {
                     messageQueue.Enqueue(item);
                 }
-                // Registered as unsent after queuing so WaitForSent can wait for the UI callback
-                // that marks it sent.
-                PutUnsent(item);
                 resetEvent.Set();
             }
         }
@@ -282,11 +283,11 @@ namespace NotificationForm
                     item = new MessageItem(notification);
                 }
 
+                PutUnsent(item);
                 lock (messageQueue)
                 {
                     messageQueue.Enqueue(item);
                 }
-                PutUnsent(item);
                 resetEvent.Set();
             }
         }
@@ -473,7 +474,6 @@ namespace NotificationForm
                     // instead of waiting again.
                     isTerminate = true;
                     resetEvent.Set();
-                    resetEvent.Close();
                 }
             }
             catch (ThreadAbortException)
@@ -501,7 +501,7 @@ namespace NotificationForm
             lock (messageToSend)
             {
                 item.IsSent = false;
-                messageToSend.Add(item.Id, item);
+                messageToSend[item.Id] = item;
             }
         }
 
