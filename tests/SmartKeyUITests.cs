@@ -169,6 +169,14 @@ public class SmartKeyUITests : IDisposable
 		var zip = Path.Combine(dir, "a-name-of-17-char.zip");
 		Assert.Equal(new[] { "The zip file name can be at most 16 characters long." }, Export(zip));
 		Assert.False(File.Exists(zip));
+
+		// A path the host sets lists that folder's files; removing a path that is not listed does nothing.
+		var available = Get<ListBox>(zipControl, "listBox1");
+		Type(zipControl, "folderBrowser", dir);
+		Get<FileBrowser>(zipControl, "folderBrowser").SelectedPath = Path.Combine(dir, "src");
+		Assert.Equal(2, available.Items.Count);
+		zipControl.Controls.Find("ListSelect", true).OfType<SmartKey_UI.UserControls.ListSelect>().Single().listBox1Remove(new[] { Path.Combine(dir, "none.iup") });
+		Assert.Equal(2, available.Items.Count);
 	}
 
 	[Fact]
@@ -189,6 +197,17 @@ public class SmartKeyUITests : IDisposable
 
 		Assert.Equal(new[] { 3, 17 }, Enumerable.Range(0, 32).Where(i => shownChecked[i]));
 		Assert.Contains("key=\"pLanAddressList\" value=\"3,17\"", File.ReadAllText(SettingsFile));
+
+		// A dialog shown again gives only what is checked at its second Ok.
+		var dialog = new PLanAddressSelect("3,17");
+		Answer(() => dialog.ShowDialog(form), other: f => Get<Button>(f, "btnOk").PerformClick());
+		Assert.Equal("3,17", dialog.pLanAddressList);
+		Answer(() => dialog.ShowDialog(form), other: f =>
+		{
+			Get<Button>(f, "btnUnselectAll").PerformClick();
+			Get<Button>(f, "btnOk").PerformClick();
+		});
+		Assert.Equal(string.Empty, dialog.pLanAddressList);
 	}
 
 	[Fact]

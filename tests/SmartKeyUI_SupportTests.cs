@@ -65,6 +65,13 @@ public class SmartKeyUI_SupportTests : IDisposable
 
 		Assert.Equal(ErrorType.Pcofat, error.ErrorType);
 		Assert.False(Directory.Exists(Path.Combine(dir, "out")));
+
+		// A file that can't be opened raises Error too, instead of ending the process.
+		var missing = new DwlReaderWriter(Path.Combine(dir, "missing.dwl"), Path.Combine(dir, "out"));
+		var failed = new ManualResetEventSlim();
+		missing.Error += (o, e) => failed.Set();
+		missing.Parse();
+		Assert.True(failed.Wait(10000));
 	}
 
 	[Fact]
@@ -127,6 +134,8 @@ public class SmartKeyUI_SupportTests : IDisposable
 		Assert.Equal("IT", text);
 		Assert.False(again.ReadEntry("Settings", "Count", out count));
 		Assert.Equal(3, count);
+		Assert.True(again.ReadEntry("Settings", "Language", out count));
+		Assert.Equal(0, count);
 		Assert.True(again.ReadEntry("Other", "Language", out text));
 		Assert.Equal(string.Empty, text);
 		Assert.True(new XMLConfigFile(path, true).ReadEntry("Settings", "Language", out text));

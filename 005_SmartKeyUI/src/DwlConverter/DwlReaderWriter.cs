@@ -81,48 +81,47 @@ namespace DwlConverter
 
 		private void ParseInternal()
 		{
-			using (FileStream stream = File.OpenRead(this.path))
+			BinaryReader reader = null;
+			try
 			{
-				BinaryReader reader = null;
-				try
-				{
-					// Order matters: the endian mode must be set before the project and file
-					// tables are read, and ResolveFileSections needs the project address and
-					// count.
-					this.OnBegin(EventArgs.Empty);
-					this.OnLog(ErrorType.Normal, "Path:{0}", this.path);
+				// Order matters: the endian mode must be set before the project and file
+				// tables are read, and ResolveFileSections needs the project address and
+				// count.
+				this.OnBegin(EventArgs.Empty);
+				this.OnLog(ErrorType.Normal, "Path:{0}", this.path);
 
-					reader = new BinaryReader(stream);
-					this.ResolvePcofatSection(stream, reader);
-					this.ResolveEndianMode(this.pcoFatHeader);
-					this.ResolveProjectSection(reader);
-					this.ResolveFileSections(reader);
+				// Opened inside the try, so a missing or locked file raises Error.
+				FileStream stream = File.OpenRead(this.path);
+				reader = new BinaryReader(stream);
+				this.ResolvePcofatSection(stream, reader);
+				this.ResolveEndianMode(this.pcoFatHeader);
+				this.ResolveProjectSection(reader);
+				this.ResolveFileSections(reader);
+			
+				this.GenerateFiles(reader);
 				
-					this.GenerateFiles(reader);
-					
 
-					this.IsSuccess = true;
-					this.OnCompleted(EventArgs.Empty);
+				this.IsSuccess = true;
+				this.OnCompleted(EventArgs.Empty);
 
-				}
-				catch (DwlConvertException ex)
+			}
+			catch (DwlConvertException ex)
+			{
+				this.OnLog(ex.ErrorType,"Error occurred,message:{0},stacktrace:\r\n{1}", ex.Message, ex.StackTrace); //记录
+				this.OnError(new ReaderWriterErrorEventArgs(){ErrorType = ex.ErrorType, Message = ex.Message});
+				this.IsSuccess = false;
+			}
+			catch (Exception ex)
+			{
+				this.OnLog(ErrorType.Unknown, "Error occurred,message:{0},stacktrace:\r\n{1}", ex.Message, ex.StackTrace); //记录
+				this.OnError(new ReaderWriterErrorEventArgs() { ErrorType = ErrorType.Unknown, Message = ex.Message });
+				this.IsSuccess = false;
+			}
+			finally
+			{
+				if (reader != null)
 				{
-					this.OnLog(ex.ErrorType,"Error occurred,message:{0},stacktrace:\r\n{1}", ex.Message, ex.StackTrace); //记录
-					this.OnError(new ReaderWriterErrorEventArgs(){ErrorType = ex.ErrorType, Message = ex.Message});
-					this.IsSuccess = false;
-				}
-				catch (Exception ex)
-				{
-					this.OnLog(ErrorType.Unknown, "Error occurred,message:{0},stacktrace:\r\n{1}", ex.Message, ex.StackTrace); //记录
-					this.OnError(new ReaderWriterErrorEventArgs() { ErrorType = ErrorType.Unknown, Message = ex.Message });
-					this.IsSuccess = false;
-				}
-				finally
-				{
-					if (reader != null)
-					{
-						reader.Close();
-					}
+					reader.Close();
 				}
 			}
 		}

@@ -197,11 +197,12 @@ namespace SmartKey_UI
         }
 
         /// <summary>
-        /// Appends each checked index and a comma to whatever the hidden box already holds. For
-        /// example, checking 0, 3 and 7 gives "0,3,7,".
+        /// Writes each checked index and a comma into the emptied hidden box. For example,
+        /// checking 0, 3 and 7 gives "0,3,7,".
         /// </summary>
         private void btnOk_Click(object sender, System.EventArgs e)
         {
+            this.tbxHidden.Text = string.Empty;
             for (int i = 0; i < this.checkBoxList.Length; i++)
             {
                 if (this.checkBoxList[i].Checked)
@@ -210,8 +211,7 @@ namespace SmartKey_UI
                 }
             }
 
-            // Drops the trailing comma. With nothing checked and nothing preset, the result stays
-            // empty.
+            // Drops the trailing comma. With nothing checked, the result stays empty.
             if (this.tbxHidden.Text.Length > 0)
                 this.tbxHidden.Text = tbxHidden.Text.Substring(0, tbxHidden.Text.Length - 1);
             // OK tells the caller the list was confirmed; a dialog closed any other way gives Cancel.

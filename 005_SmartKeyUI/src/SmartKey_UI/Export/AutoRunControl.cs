@@ -1026,7 +1026,7 @@ namespace SmartKey_UI.Export
         /// </summary>
         public override void Export(bool isLittleEndian, string pcoType, ushort codePCOType, string pcoModel)
         {
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 var dir = dialog.SelectedPath;

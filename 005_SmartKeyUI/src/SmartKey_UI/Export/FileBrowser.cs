@@ -132,6 +132,7 @@ namespace SmartKey_UI.Export
                 {
                     this.txtPath.Text = dialog.SelectedPath;
                 }
+                dialog.Dispose();
             }
             else
             {
@@ -150,6 +151,7 @@ namespace SmartKey_UI.Export
                 {
                     this.txtPath.Text = dialog.FileName;
                 }
+                dialog.Dispose();
             }
         }
 
@@ -169,7 +171,7 @@ namespace SmartKey_UI.Export
 
                 return this.txtPath.Text;
             }
-            set { this.txtPath.Text = string.Empty; }
+            set { this.txtPath.Text = value; }
         }
 
         protected virtual void OnPathChanged(PathChangedEventArgs e)

@@ -34,6 +34,7 @@ namespace SmartKey_UI.Export
         {
             FileIniDataParser parser = new FileIniDataParser();
             IniData data = new IniData();
+            string folder = targetFolder;
 
             // Remove default spacer
             data.Configuration.AssigmentSpacer = string.Empty;
@@ -57,8 +58,8 @@ namespace SmartKey_UI.Export
                 data[SECTION_SETTING].AddKey("Description",control.Descritpion);
                 data[SECTION_SETTING].AddKey("Folder Name", control.Folder);
                 // For autorun, the manifest goes into the named subfolder. That folder is not
-                // created here.
-                targetFolder = Path.Combine(targetFolder, control.Folder);
+                // created here, and the stored target folder stays as given.
+                folder = Path.Combine(targetFolder, control.Folder);
             }
             else
             {
@@ -76,7 +77,7 @@ namespace SmartKey_UI.Export
             }
             
             // Write file to disk
-            parser.WriteFile(Path.Combine(targetFolder, MANIFEST_FILENAME), data, Encoding.UTF8);
+            parser.WriteFile(Path.Combine(folder, MANIFEST_FILENAME), data, Encoding.UTF8);
         }
     }
 }

@@ -265,10 +265,10 @@ namespace SmartKey_UI.Export
         /// </summary>
         public override void Export(bool isLittleEndian, string pcoType, ushort codePCOType, string pcoModel)
         {
-            SaveFileDialog sfDialog = new SaveFileDialog()
+            using (SaveFileDialog sfDialog = new SaveFileDialog()
             {
                 Filter = "zip files (*.zip)|*.zip|All files (*.*)|*.*"
-            };
+            })
             if (sfDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 //Get zip name
@@ -317,6 +317,8 @@ namespace SmartKey_UI.Export
                     // Bare file names are passed, so entries are relative to tempPref.
                     ziper.Zip(zipName, tempPref, fileUploaded.ToArray());
                     #endregion
+                    // The temp folder only stages the zip's files.
+                    ExportUtil.DeleteDirecotry(tempPref);
 
                     //Inform
                     string susccess = string.Format(GetMessageDescription("ExportZipFileSuccess"), zipName);

@@ -566,7 +566,9 @@ namespace SmartKey_UI.UserControls
 						if (ds1.Tables[0].Rows[i]["MyColumn2"].ToString() == fileName[for_ver1])
 						{ break; }
 					}
-					ds1.Tables[0].Rows.Remove(ds1.Tables[0].Rows[i]);
+					// A path that is not listed leaves i equal to Count and is skipped.
+					if (i < ds1.Tables[0].Rows.Count)
+						ds1.Tables[0].Rows.Remove(ds1.Tables[0].Rows[i]);
 				}
 			}
 		}
@@ -930,6 +932,8 @@ namespace SmartKey_UI.UserControls
 			}
 			listBox2.EndUpdate();
 			OnFileListChanged(EventArgs.Empty);
+			changed = true;
+			rightpanelempty = true;
 		}
 
 		public event ListBox1SelectedEventHandler listBox1Selected;

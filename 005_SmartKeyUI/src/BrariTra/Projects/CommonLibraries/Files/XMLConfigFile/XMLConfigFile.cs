@@ -146,12 +146,11 @@ namespace BrariTra.Projects.CommonLibraries.Files.XMLConfigFile
 			// Set the flag
 			bSuccess = ReadEntry(SectionName, KeyName, out strKeyValue);
 
-			// Convert the string value to the integer value
+			// Convert the string value to the integer value; a non-numeric or empty stored value
+			// reports an error with 0.
 			if(bSuccess == false)
 			{
-				// Not guarded: a non-numeric or empty stored value makes Convert.ToInt32 throw
-				// here.
-				KeyValue = Convert.ToInt32(strKeyValue);
+				bSuccess = !Int32.TryParse(strKeyValue, out KeyValue);
 			}
 			else
 			{
