@@ -169,7 +169,8 @@ public class LilliputManagerTests : IDisposable
 		var plan = Directory.CreateDirectory(Path.Combine(target, "Plan1")).FullName;
 		Make(project, "main.blb", 6, 0);
 		Make(plan, "plan.blb", 6, 0);
-		File.WriteAllText(Path.Combine(project, "Proj.PTH"), "<entries><entry value=\"\\Plan1\\plan.blb\\\" /></entries>");
+		Make(plan, "plan2.blb", 6, 0);
+		File.WriteAllText(Path.Combine(project, "Proj.PTH"), "<entries><entry value=\"\\Plan1\\plan.blb\\\" /><entry value=\"\\Plan1\\plan2.blb\\\" /></entries>");
 		var controller = new LilliputControllerOneTool(project, "Sol", "Proj", "PCO5_PLUS", 2);
 
 		Assert.Equal(new[] { "Plan1" }, controller.PlanFolderPaths);
@@ -179,6 +180,15 @@ public class LilliputManagerTests : IDisposable
 		Assert.Equal(LittleEndian(6), File.ReadAllBytes(Path.Combine(project, "main.blb")));
 		Assert.Equal(LittleEndian(6), File.ReadAllBytes(Path.Combine(plan, "plan.blb")));
 		Assert.False(Directory.Exists(controller.SolutionTemporaryFolder));
+
+		// A work file that can't be copied back (its plan folder is gone) keeps the work folder.
+		var again = new LilliputControllerOneTool(project, "Sol", "Proj", "PCO5_PLUS", 2);
+		Assert.True(again.Validate());
+		var kept = Path.Combine(again.BinTargetTemporaryFolder, "Plan1", "plan.blb");
+		File.WriteAllBytes(kept, Body);
+		Directory.Delete(plan, true);
+		Assert.False(again.CloseController());
+		Assert.True(File.Exists(kept));
 	}
 
 	[Fact]

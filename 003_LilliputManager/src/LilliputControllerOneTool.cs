@@ -194,10 +194,14 @@ namespace LilliputManager
                     {
                         // Leading and trailing backslashes are trimmed and the last part is
                         // dropped: "\\Plan1\\file.bin\\" gives "Plan1". A value with no inner
-                        // backslash throws.
+                        // backslash throws. A folder named by several entries is listed once.
                         var rawValue = node.Attributes["value"].Value.TrimStart(@"\".ToCharArray());
                         var path = rawValue.TrimEnd(@"\".ToCharArray());
-                        folderPath.Add(path.Substring(0, path.LastIndexOf(@"\")));
+                        var folder = path.Substring(0, path.LastIndexOf(@"\"));
+                        if (!folderPath.Contains(folder))
+                        {
+                            folderPath.Add(folder);
+                        }
                     }
                 }
                 else
@@ -264,8 +268,11 @@ namespace LilliputManager
                 for (int i = 0; i < dirs.Length; i++)
                 {
                     // Target subfolders are not created here, so copying into a subfolder that
-                    // does not exist fails and its result is not checked.
-                    DeepCopyFolder(dirs[i], dirs[i].Replace(sourceFolder, targetFolder));
+                    // does not exist fails, and so does the whole copy.
+                    if (!DeepCopyFolder(dirs[i], dirs[i].Replace(sourceFolder, targetFolder)))
+                    {
+                        return false;
+                    }
                 }
 
                 return true;

@@ -229,26 +229,28 @@ namespace LilliputManager.Adapters.Base
                     args = string.Format("-t:\"{0}\" -s:\"{1}\" -d:\"{2}\" -l:1", type.ToLowerInvariant(), sourcePath, destination);
                 }
 
-                Process p = new Process();
-                p.StartInfo.Arguments = args;
-                p.StartInfo.FileName = path;
-                p.StartInfo.CreateNoWindow = true;
-                p.StartInfo.UseShellExecute = false;
-                p.Start();
+                using (Process p = new Process())
+                {
+                    p.StartInfo.Arguments = args;
+                    p.StartInfo.FileName = path;
+                    p.StartInfo.CreateNoWindow = true;
+                    p.StartInfo.UseShellExecute = false;
+                    p.Start();
 
-                // The converter is polled every 50 ms up to LilliputUtil.Timeout; once time runs
-                // out it is killed and reported as blocked, the same code used when starting it
-                // throws.
-                var timeout = Task.Wait(() => { return p.HasExited; }, 50, LilliputUtil.Timeout);
-                if (timeout)
-                {
-                    return p.ExitCode;
-                }
-                else
-                {
-                    // convert time was expired so process id killed
-                    p.Kill();
-                    return (int)DiagnosticCode.UnexpectedError;
+                    // The converter is polled every 50 ms up to LilliputUtil.Timeout; once time runs
+                    // out it is killed and reported as blocked, the same code used when starting it
+                    // throws.
+                    var timeout = Task.Wait(() => { return p.HasExited; }, 50, LilliputUtil.Timeout);
+                    if (timeout)
+                    {
+                        return p.ExitCode;
+                    }
+                    else
+                    {
+                        // convert time was expired so process id killed
+                        p.Kill();
+                        return (int)DiagnosticCode.UnexpectedError;
+                    }
                 }
             }
             catch (Exception)
