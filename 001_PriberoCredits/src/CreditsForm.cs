@@ -63,7 +63,11 @@ namespace Pribero.Credits
 			form.ResumeLayout(false);
 			form.PerformLayout();
 
-			return form.ShowDialog();
+			// A modal form is not disposed when it closes, so it is disposed here.
+			using (form)
+			{
+				return form.ShowDialog();
+			}
 		}
 
 		public static DialogResult Show()
