@@ -3,9 +3,9 @@
 # native libraries) and starts it under Mono; under Xvfb where there is no display.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build 005_SmartKeyUI/SmartKey_UI.csproj -c Debug -nologo -v q
+dotnet build SmartKey_UI/SmartKey_UI.csproj -c Debug -nologo -v q
 export MONO_IOMAP=all AppData="${AppData:-$HOME/.config}"
 mkdir -p "$AppData"
-run=(mono 005_SmartKeyUI/bin/Debug/net48/SmartKey_UI.exe "$@")
+run=(mono SmartKey_UI/bin/Debug/net48/SmartKey_UI.exe "$@")
 [ -n "${DISPLAY:-}" ] || run=(xvfb-run -a "${run[@]}")
 exec "${run[@]}"
