@@ -43,12 +43,12 @@ namespace LilliputManager
         ushort _pcoType;
         byte _coreType;
 
-        public LilliputManager(string[] sourcePaths, string destinationPath, ushort pcoType, byte coretYPE)
+        public LilliputManager(string[] sourcePaths, string destinationPath, ushort pcoType, byte coreType)
         {
             SourcePaths = sourcePaths;
             DestinationPath = destinationPath;
             _pcoType = pcoType;
-            _coreType = coretYPE;
+            _coreType = coreType;
             _lilliputAdapter = new LilliputAdapter();
         }
 

@@ -16,7 +16,7 @@ namespace LilliputManager.Translate
         /// </summary>
         static ResourceManager _resourceManager = null;
         private static string TranslatePrefix = "Translate";
-        private static string ResourcesPrefix = ".resources";
+        private static string ResourcesSuffix = ".resources";
 
         /// <summary>
         /// Gets or sets the culture.
@@ -58,14 +58,13 @@ namespace LilliputManager.Translate
         /// <param name="key">The key.</param>
         private static string GetString(Assembly assembly, string key)
         {
-            // The local name hides the static field; the cache itself is filled inside
-            // GetResourceManager.
-            ResourceManager _resourceManager = GetResourceManager(assembly);
-            if (_resourceManager != null)
+            // The cache itself is filled inside GetResourceManager.
+            ResourceManager resourceManager = GetResourceManager(assembly);
+            if (resourceManager != null)
             {
                 // ResourceManager returns null for a key it does not find, so callers passing the
                 // result to string.Format get an ArgumentNullException.
-                return _resourceManager.GetString(key, CultureInfo);
+                return resourceManager.GetString(key, CultureInfo);
             }
             // Empty string when no resource whose name contains "Translate" is found.
             return string.Empty;
@@ -86,9 +85,9 @@ namespace LilliputManager.Translate
                     if (resourceName.Contains(TranslatePrefix))
                     {
                         string resourcesFileName = resourceName;
-                        if (resourceName.EndsWith(ResourcesPrefix))
+                        if (resourceName.EndsWith(ResourcesSuffix))
                         {
-                            resourcesFileName = resourceName.Remove(resourceName.IndexOf(ResourcesPrefix));
+                            resourcesFileName = resourceName.Remove(resourceName.IndexOf(ResourcesSuffix));
                         }
                         _resourceManager = new ResourceManager(resourcesFileName, assembly);
                         break;

@@ -110,9 +110,9 @@ namespace SmartKey_UI.UserControls
 			get
 			{
 				String[] files = new String[ds.Tables[0].Rows.Count];
-				for (int for_ver1 = 0; for_ver1 < ds.Tables[0].Rows.Count; for_ver1++)
+				for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 				{
-					files[for_ver1] = ds.Tables[0].Rows[for_ver1][0].ToString();
+					files[i] = ds.Tables[0].Rows[i][0].ToString();
 				}
 				return files;
 			}
@@ -127,9 +127,9 @@ namespace SmartKey_UI.UserControls
 			get
 			{
 				String[] files = new String[ds.Tables[0].Rows.Count];
-				for (int for_ver1 = 0; for_ver1 < ds.Tables[0].Rows.Count; for_ver1++)
+				for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 				{
-					files[for_ver1] = ds.Tables[0].Rows[for_ver1][1].ToString();
+					files[i] = ds.Tables[0].Rows[i][1].ToString();
 				}
 				return files;
 			}
@@ -399,9 +399,9 @@ namespace SmartKey_UI.UserControls
 					pathFileName = listBox1.SelectedValue.ToString();
 					// The full path is compared with == and is case-sensitive. A match means no
 					// row is added.
-					for (int for_ver1 = 0; for_ver1 < ds.Tables[0].Rows.Count; for_ver1++)
+					for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 					{
-						if (pathFileName == ds.Tables[0].Rows[for_ver1]["MyColumn2"].ToString())
+						if (pathFileName == ds.Tables[0].Rows[i]["MyColumn2"].ToString())
 						{
 							AddFile = true;
 							if (showWarning)
@@ -556,14 +556,14 @@ namespace SmartKey_UI.UserControls
 
 		public void listBox1Remove(string[] fileName)
 		{
-			for (int for_ver1 = 0; for_ver1 < fileName.Length; for_ver1++)
+			for (int index = 0; index < fileName.Length; index++)
 			{
-				if (fileName[for_ver1] != "")
+				if (fileName[index] != "")
 				{
 					int i = 0;
 					for (; i < ds1.Tables[0].Rows.Count; i++)
 					{
-						if (ds1.Tables[0].Rows[i]["MyColumn2"].ToString() == fileName[for_ver1])
+						if (ds1.Tables[0].Rows[i]["MyColumn2"].ToString() == fileName[index])
 						{ break; }
 					}
 					// A path that is not listed leaves i equal to Count and is skipped.
@@ -575,14 +575,14 @@ namespace SmartKey_UI.UserControls
 
 		public void listBox1Remove(System.Collections.ArrayList fileName)
 		{
-			for (int for_ver1 = 0; for_ver1 < fileName.Count; for_ver1++)
+			for (int index = 0; index < fileName.Count; index++)
 			{
-				if (fileName[for_ver1].ToString() != "")
+				if (fileName[index].ToString() != "")
 				{
 					int i = 0;
 					for (; i < ds1.Tables[0].Rows.Count; i++)
 					{
-						if (ds1.Tables[0].Rows[i]["MyColumn2"].ToString() == fileName[for_ver1].ToString())
+						if (ds1.Tables[0].Rows[i]["MyColumn2"].ToString() == fileName[index].ToString())
 						{ break; }
 					}
 					// A path that is not listed leaves i equal to Count. The
@@ -599,22 +599,22 @@ namespace SmartKey_UI.UserControls
 
 		public void listBox1_Add(string[] fileName)
 		{
-			for (int for_ver1 = 0; for_ver1 < fileName.Length; for_ver1++)
+			for (int i = 0; i < fileName.Length; i++)
 			{
 				ds1.Tables[0].Rows.Add(ds1.Tables[0].NewRow());
 				// No duplicate check is done here, so the same path can be listed twice.
-				ds1.Tables[0].Rows[ds1.Tables[0].Rows.Count - 1]["MyColumn"] = fileName[for_ver1].Substring(fileName[for_ver1].LastIndexOf("\\") + 1);
-				ds1.Tables[0].Rows[ds1.Tables[0].Rows.Count - 1]["MyColumn2"] = fileName[for_ver1];
+				ds1.Tables[0].Rows[ds1.Tables[0].Rows.Count - 1]["MyColumn"] = fileName[i].Substring(fileName[i].LastIndexOf("\\") + 1);
+				ds1.Tables[0].Rows[ds1.Tables[0].Rows.Count - 1]["MyColumn2"] = fileName[i];
 			}
 		}
 
 		public void listBox2_Add(string[] fileName)
 		{
-			for (int for_ver1 = 0; for_ver1 < fileName.Length; for_ver1++)
+			for (int i = 0; i < fileName.Length; i++)
 			{
 				ds.Tables[0].Rows.Add(ds.Tables[0].NewRow());
-				ds.Tables[0].Rows[ds.Tables[0].Rows.Count - 1]["MyColumn"] = fileName[for_ver1].Substring(fileName[for_ver1].LastIndexOf("\\") + 1);
-				ds.Tables[0].Rows[ds.Tables[0].Rows.Count - 1]["MyColumn2"] = fileName[for_ver1];
+				ds.Tables[0].Rows[ds.Tables[0].Rows.Count - 1]["MyColumn"] = fileName[i].Substring(fileName[i].LastIndexOf("\\") + 1);
+				ds.Tables[0].Rows[ds.Tables[0].Rows.Count - 1]["MyColumn2"] = fileName[i];
 			}
 		}
 
