@@ -76,7 +76,7 @@ namespace LilliputManager
         /// </summary>
         /// <param name="sourceFiles">filepath array to convert files from</param>
         /// <param name="destinationFolder">folder to convert files into</param>
-        public LilliputControllerBase(string[] sourceFiles, string destinationFolder, ushort pcoType = 100, byte coreType = 0)
+        public LilliputControllerBase(string[] sourceFiles, string destinationFolder, ushort pcoType = LMConstants.KIT_pco_type_multi_blb, byte coreType = (byte)CoreType.Generic)
         {
             _sourceFilePaths = sourceFiles;
             _destinationFolder = destinationFolder;

@@ -63,10 +63,10 @@ namespace LilliputManager
 
         public static bool IsBiosFile(string file)
         {
-            // A file counts as BIOS if the native check returns 0 for file type 2 with core type 0
-            // or with core type 2.
-            return SmartkeyDllWrapper.Verifyfile(file, 2, 0, 0) == 0
-                || SmartkeyDllWrapper.Verifyfile(file, 2, 0, 2) == 0;
+            // A file counts as BIOS if the native check returns 0 for the BIOS file type with the
+            // Generic or with the LittleEndian core type.
+            return SmartkeyDllWrapper.Verifyfile(file, (ushort)FileType.BIOSType, 0, (byte)CoreType.Generic) == 0
+                || SmartkeyDllWrapper.Verifyfile(file, (ushort)FileType.BIOSType, 0, (byte)CoreType.LittleEndian) == 0;
         }
         /// <summary>
         /// Only the two names listed map to their own type; every other name, in any case, maps to

@@ -49,8 +49,8 @@ namespace LilliputManager.Adapters
         /// </summary>
         bool BinIsBIOS(string filePath, out byte checkedCoreType)
         {
-            checkedCoreType = 0;
-            int res = CheckFile(filePath, FileType.BIOSType, 0, 0);
+            checkedCoreType = (byte)CoreType.Generic;
+            int res = CheckFile(filePath, FileType.BIOSType, 0, (byte)CoreType.Generic);
             if (res != 0)
             {
                 // Set before the second check, so on a false result it holds LittleEndian even

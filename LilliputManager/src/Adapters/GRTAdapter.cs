@@ -20,7 +20,8 @@ namespace LilliputManager.Adapters
 
         /// <summary>
         /// Converts the .grp inside the archive and writes a new archive with the same file name
-        /// into the destination folder; returns the native result, or -206 when no .grp is found.
+        /// into the destination folder; returns the native result, or GrpMissing when no .grp is
+        /// found.
         /// </summary>
         public override int Convert(string sourcePath, DiagnosticsBag diagnosticsBag)
         {
@@ -31,7 +32,7 @@ namespace LilliputManager.Adapters
                 diagnosticsBag.AddError(DiagnosticCode.GrpMissing);
                 // Returned without calling the native library, so no tool result is added to the
                 // diagnostics for this file.
-                return -206;
+                return (int)DiagnosticCode.GrpMissing;
             }
 
             //Take the file inside the grp folder to Lilliput Loader it
@@ -80,8 +81,8 @@ namespace LilliputManager.Adapters
 
 
         /// <summary>
-        /// Only checks that the archive holds a .grp; the native library is not called and 3 is the
-        /// success value.
+        /// Only checks that the archive holds a .grp; the native library is not called and
+        /// SuccessfulValidation is the success value.
         /// </summary>
         public override int Validate(string filePath, DiagnosticsBag diagnosticsBag)
         {
@@ -94,21 +95,21 @@ namespace LilliputManager.Adapters
                     if (String.IsNullOrEmpty(grpFilePath))
                     {
                         diagnosticsBag.AddError(DiagnosticCode.GrpMissing);
-                        return -206;
+                        return (int)DiagnosticCode.GrpMissing;
                     }
                 }
             }
             finally
             {
-                // Runs on every exit path, including the early -206 return and any exception from
-                // unzipping.
+                // Runs on every exit path, including the early GrpMissing return and any exception
+                // from unzipping.
                 if (!String.IsNullOrEmpty(temporaryFolder) && Directory.Exists(temporaryFolder))
                 {
                     Directory.Delete(temporaryFolder, true);
                 }
             }
 
-            return 3;
+            return (int)DiagnosticCode.SuccessfulValidation;
         }
 
 
@@ -125,7 +126,7 @@ namespace LilliputManager.Adapters
                     if (String.IsNullOrEmpty(grpFilePath))
                     {
                         diagnosticsBag.AddError(DiagnosticCode.GrpMissing);
-                        return -206;
+                        return (int)DiagnosticCode.GrpMissing;
                     }
                 }
 

@@ -35,17 +35,11 @@ namespace LilliputManager.Adapters.Base
         /// </summary>
         /// <param name="filePath"></param>
         /// <param name="diagnosticsBag"></param>
-        /// <returns>
-        /// OK          0
-        /// OK_KO       1
-        /// OK_WARNING  2
-        /// KO          3
-        /// </returns>
+        /// <returns>diagnostic code of the validation result</returns>
         public virtual int Validate(string filePath, DiagnosticsBag diagnosticsBag)
         {
-            // The default validation returns 3 (KO), so adapters that do not override it always
-            // fail validation.
-            return 3;
+            // Adapters that do not override the validation accept every file.
+            return (int)DiagnosticCode.SuccessfulValidation;
         }
 
         /// <summary>

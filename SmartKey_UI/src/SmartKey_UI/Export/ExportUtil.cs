@@ -76,8 +76,9 @@ namespace SmartKey_UI.Export
 
             bool result = false;
 
-            // The controller takes a byte for the byte order: 2 when little-endian, otherwise 0.
-            byte whichEndian = (isLittleEndian ? (byte)2 : (byte)0);
+            // The controller takes the core type as a byte: LittleEndian when little-endian,
+            // otherwise Generic.
+            byte whichEndian = (byte)(isLittleEndian ? CoreType.LittleEndian : CoreType.Generic);
             if (isLittleEndian)
             {
                 LilliputControllerSmartKey lcsk = new LilliputControllerSmartKey(selectedFiles, exportDirPath, pcoType, whichEndian)
