@@ -83,7 +83,7 @@ namespace NotificationForm
         public List<Notification> Messages
         {
             // A copy is returned, so changing the list never alters the stored notifications.
-            get { return new List<Notification>((IEnumerable<Notification>)this.collection); }
+            get { return new List<Notification>(this.collection); }
         }
 
         public bool IsShown { get; private set; }

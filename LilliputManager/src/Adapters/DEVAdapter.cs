@@ -89,18 +89,15 @@ namespace LilliputManager.Adapters
         /// </summary>
         string GetVV2Path(string[] sourcePaths, DiagnosticsBag diagnosticsBag)
         {
-            string vv2Path;
             foreach (var path in sourcePaths)
             {
                 var extension = Path.GetExtension(path).ToUpperInvariant();
                 if (extension == VV2Extension)
                 {
-                    vv2Path = path;
-                    return vv2Path;
+                    return path;
                 }
             }
-            vv2Path = null;
-            return vv2Path;
+            return null;
         }
     }
 }

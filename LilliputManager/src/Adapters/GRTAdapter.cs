@@ -188,7 +188,7 @@ namespace LilliputManager.Adapters
 
             if (clearSourceFolder)
             {
-                zipResult = this.ClearTemporaryFolder(sourceFolderPath);
+                this.ClearTemporaryFolder(sourceFolderPath);
             }
 
             return true;

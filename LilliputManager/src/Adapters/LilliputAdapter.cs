@@ -281,8 +281,7 @@ namespace LilliputManager.Adapters
                 return EndPercent;
             }
 
-            var res = (int)(StartPercent + ((double)index / count * (EndPercent - StartPercent)));
-            return res;
+            return (int)(StartPercent + ((double)index / count * (EndPercent - StartPercent)));
         }
         void SetExtendedParameter(NotificationForm.Notification notification, string sourcePath, NotificationForm.ActionMode action)
         {

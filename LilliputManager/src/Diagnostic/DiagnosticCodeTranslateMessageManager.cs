@@ -87,8 +87,7 @@ namespace LilliputManager.Diagnostic
         /// </summary>
         public static bool TryGetMessage(DiagnosticCode diagnosticCode, out string format)
         {
-            bool found = _messages.TryGetValue(diagnosticCode, out format);
-            if (!found)
+            if (!_messages.TryGetValue(diagnosticCode, out format))
             {
                 return false;
             }

@@ -22,14 +22,12 @@ namespace LilliputManager.Diagnostic
         /// </summary>
         List<DiagnosticItem> GetDiagnosticItemListByType(DiganosticType type)
         {
-            var isNullDiagnostic = (_diagnosticList == null || _diagnosticList.Count == 0);
-            if (isNullDiagnostic)
+            if (_diagnosticList == null || _diagnosticList.Count == 0)
             {
                 return null;
             }
 
-            var diagnosticItemsOfType = _diagnosticList.FindAll(item => item.Type == type);
-            return diagnosticItemsOfType;
+            return _diagnosticList.FindAll(item => item.Type == type);
         }
 
         public List<DiagnosticItem> GetErrors()

@@ -27,7 +27,6 @@ namespace COM_Port_Uti
 
             clsRegistry reg = new clsRegistry();
             string s_temp;
-            int i_debug = 0;
             VCP_ports = new ArrayList();
 
             // Probes registry values \Device\VCP0 up to \Device\VCP(max-1); a non-positive limit
@@ -52,7 +51,6 @@ namespace COM_Port_Uti
                     vInfo.port_number = Int32.Parse(aux_string);
 
                     VCP_ports.Add(vInfo);
-                    i_debug++;
                 }
             }
         }

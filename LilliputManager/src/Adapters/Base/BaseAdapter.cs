@@ -177,15 +177,13 @@ namespace LilliputManager.Adapters.Base
                 return (int)DiagnosticCode.CanNotFoundSourceFile;
 
             string sourceExt = Path.GetExtension(sourcePath);
-            string destinationExt = Path.GetExtension(destinationPath);
 
             // The converter type comes from the source extension without the dot, for example
             // "file.iup" gives "iup".
-            int result = CallLilliuputInternal(sourceExt.Replace(".", ""),
-                                                       sourcePath,
-                                                       destinationPath,
-                                                       vv2Path);
-            return result;
+            return CallLilliuputInternal(sourceExt.Replace(".", ""),
+                                         sourcePath,
+                                         destinationPath,
+                                         vv2Path);
         }
 
         /// <summary>

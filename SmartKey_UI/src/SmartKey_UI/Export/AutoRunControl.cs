@@ -53,7 +53,7 @@ namespace SmartKey_UI.Export
         /// <summary>
         /// Trnasfer mode change event.
         /// </summary>
-        public new event EventHandler TransferModeChanged;
+        public event EventHandler TransferModeChanged;
 
         /// <summary>
         /// Function change event.
@@ -199,13 +199,13 @@ namespace SmartKey_UI.Export
             // VV2 files are left out of the displayed total size.
             this.listSelect.TotalSizeExcludeExtensions.Add(Model.FolderInspector.VV2Extension);
             this.listSelect.FileAdded += new EventHandler(
-                (EventHandler)delegate(object o, EventArgs ev)
+                delegate(object o, EventArgs ev)
                 {
                 }
             );
 
             this.listSelect.FileRemoved += new EventHandler(
-                (EventHandler)delegate(object o, EventArgs ev)
+                delegate(object o, EventArgs ev)
                 {
                 }
            );

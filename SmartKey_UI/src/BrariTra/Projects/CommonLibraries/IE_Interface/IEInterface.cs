@@ -18,7 +18,7 @@ namespace BrariTra.Projects.CommonLibraries.IE_Interface
             try
             {
                 InternetExplorer ie = new InternetExplorer();
-                IWebBrowser2 iWeb = (IWebBrowser2)ie;
+                IWebBrowser2 iWeb = ie;
                 iWeb.Visible = true;
 
                 // declare empty object to pass as default parameter
@@ -39,7 +39,7 @@ namespace BrariTra.Projects.CommonLibraries.IE_Interface
         public void DisplayXML(string xml_string)
         {
             InternetExplorer ie = new InternetExplorer();
-            IWebBrowser2 iWeb = (IWebBrowser2)ie;
+            IWebBrowser2 iWeb = ie;
             iWeb.Visible = true;
 
             // declare empty object to pass as default parameter
@@ -48,7 +48,7 @@ namespace BrariTra.Projects.CommonLibraries.IE_Interface
             // navigate to html or whatever
             iWeb.Navigate("about:blank", ref refPara, ref refPara, ref refPara, ref refPara);
             // get document
-            IHTMLDocument2 myDoc = ((IWebBrowser2)ie).Document as IHTMLDocument2;
+            IHTMLDocument2 myDoc = iWeb.Document as IHTMLDocument2;
 
             // write string and close
             myDoc.writeln(xml_string);
