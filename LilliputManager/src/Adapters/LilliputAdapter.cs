@@ -34,8 +34,8 @@ namespace LilliputManager.Adapters
                 {"Default",new DefaultAdapter() }
             };
 
-            // Status format strings per action mode; Combine has no entry, so indexing this map
-            // with Combine would throw KeyNotFoundException.
+            // Status format strings per action mode; ConvertAndVerify has no entry, so indexing
+            // this map with ConvertAndVerify would throw KeyNotFoundException.
             _formats = new Dictionary<NotificationForm.ActionMode, string>()
             {
                 { NotificationForm.ActionMode.Validate,TranslateManager.GetString("ValidatingFormatText") },
@@ -176,8 +176,9 @@ namespace LilliputManager.Adapters
                 var title = LilliputUtil.AttachAction(sourcePath, NotificationForm.ActionMode.Convert);
                 var fileName = Path.GetFileName(sourcePath);
                 var notification = NotificationForm.Notification.CreateTraceItemWithToken(title, string.Format(TranslateManager.GetString("PreparingFileText"), LilliputUtil.GetShortName(title)));
-                // Combine mode keeps SetExtendedParameter from setting a status, because _formats
-                // has no Combine key; the status is set explicitly on the next line instead.
+                // ConvertAndVerify keeps SetExtendedParameter from setting a status, because
+                // _formats has no ConvertAndVerify key; the status is set explicitly on the next
+                // line instead.
                 SetExtendedParameter(notification, sourcePath, NotificationForm.ActionMode.ConvertAndVerify);
                 notification.Set(NotificationForm.Notification.Status, string.Format(_formats[NotificationForm.ActionMode.Convert], LilliputUtil.GetExtensionUpper(fileName)));
                 progressbar.Message(notification);
@@ -296,7 +297,7 @@ namespace LilliputManager.Adapters
             notification.Set(NotificationForm.Notification.FilePath, sourcePath);
 
             string status;
-            // Only Validation, Conversion and Verify have format strings in _formats.
+            // Only Validate, Convert and Verify have format strings in _formats.
             if (action != NotificationForm.ActionMode.ConvertAndVerify)
             {
                 status = string.Format(_formats[action], LilliputUtil.GetExtensionUpper(file));
