@@ -291,8 +291,8 @@ namespace SmartKey_UI
         private void btnErase_Click(object sender, EventArgs e)
         {
             this.mHandler.RaiseMessage("ConfirmErase");
-            DialogResult dir = MessageBox.Show(this.mHandler.MessageDescription, "", MessageBoxButtons.YesNo);
-            if (dir == DialogResult.Yes)
+            DialogResult answer = MessageBox.Show(this.mHandler.MessageDescription, "", MessageBoxButtons.YesNo);
+            if (answer == DialogResult.Yes)
             {
                 if (this.BtnEraseClick != null)
                     this.BtnEraseClick(this, EventArgs.Empty);

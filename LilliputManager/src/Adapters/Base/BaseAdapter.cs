@@ -230,10 +230,10 @@ namespace LilliputManager.Adapters.Base
                     p.Start();
 
                     // The converter is polled every 50 ms up to LilliputUtil.Timeout; once time runs
-                    // out it is killed and reported as blocked, the same code used when starting it
-                    // throws.
-                    var timeout = Task.Wait(() => { return p.HasExited; }, 50, LilliputUtil.Timeout);
-                    if (timeout)
+                    // out it is killed and reported as UnexpectedError, the same code used when
+                    // starting it throws.
+                    var exited = Task.Wait(() => { return p.HasExited; }, 50, LilliputUtil.Timeout);
+                    if (exited)
                     {
                         return p.ExitCode;
                     }

@@ -97,10 +97,10 @@ namespace SmartKey_UI.Export.Model
                 }
             }
 
-            var biosFile = GetFile(BlbExtension);
-            if (!string.IsNullOrEmpty(biosFile))
+            var blbFile = GetFile(BlbExtension);
+            if (!string.IsNullOrEmpty(blbFile))
             {
-                result.Add(biosFile);
+                result.Add(blbFile);
             }
 
             var biosIntegratedImageFile = GetFile(BlxExtension);
